@@ -66,10 +66,10 @@ public class sc_doctor : MonoBehaviour {
 	/// </summary>
 	public void ActivateBody()
 	{
+		script_windows.ActivateWindow(false,17,0,false,true);
 		door.can_closed=false;
 		body.gameObject.SetActive(true);
 		script_player.player.gameObject.SetActive(false);
-		script_windows.ActivateWindow(false,17,0,false,true);
 		Invoke("DeActivateBody",5);
 	}
 	void DeActivateBody()

@@ -250,6 +250,7 @@ public class sc_game : MonoBehaviour
 
     private void TargetAdd(Transform _man)
     {
+        units.Add(_man);
     }
 
     public void DrawText(Vector2 _position, string _text, int _gui_style, float _font_size)

@@ -15,3 +15,9 @@ public class ClassString
 {
     public List<string> text = new List<string>();
 }
+
+public class sc_language : MonoBehaviour
+{
+    public int language;
+    public ClassLanguage other;
+}
