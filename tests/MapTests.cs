@@ -245,6 +245,11 @@ public class MapTests : SceneTest
 		Assert.Same(bandits.fight, north.fight);
 		Assert.Equal(new[] { south.transform }, fight.units1);
 		Assert.Equal(new[] { bandits.transform, north.transform }, fight.units2);
+		sc_global_unit extra = ((Transform)Object.Instantiate(bandits.transform)).GetComponent<sc_global_unit>();
+		extra.clan = south.clan;
+		extra.fight = null;
+		Game.HitUnit(extra.transform, bandits.transform);
+		Assert.Equal(new[] { south.transform, extra.transform }, fight.units1);
 		Transform castle = Game.buildings[2];
 		Game.HitUnit(north.transform, castle);
 		Assert.True(north.hide && !north.enabled);

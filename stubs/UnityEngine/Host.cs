@@ -311,8 +311,8 @@ namespace UnityEngine
 
 		static object Copy(object value, Dictionary<object, object> map)
 		{
-			if (value == null)
-				return null;
+			if (value == null || value is string)
+				return value;
 			if (value is Object o)
 				return map.TryGetValue(o, out object c) ? c : o;
 			Type t = value.GetType();
