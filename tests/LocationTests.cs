@@ -39,7 +39,7 @@ public class LocationTests : SceneTest
 			Assert.True(Active("Window" + window));
 			Assert.True(Game.pause);
 			Assert.Equal(0, Time.timeScale);
-			Assert.False(Drew(text));
+			Assert.False(Drew(text) || Find<sc_hitarea>("HitArea").hit);
 		}
 	}
 
@@ -185,7 +185,7 @@ public class LocationTests : SceneTest
 	[Fact]
 	public void CreateUnit_PlayerGuardSoldier_HealthFloor()
 	{
-		PlayerPrefs.SetInt("health", 2);
+		PlayerPrefs.SetInt("health", 4);
 		Load("home", 2);
 		Transform player = Game.CreateUnit(null, 2, 3, new Vector3(1, 0, 1), new Vector3(0, 90, 0), true, 1);
 		Transform guard = Game.CreateUnit(null, 2, 1, Vector3.zero, Vector3.zero, false, 1);
