@@ -138,6 +138,9 @@ public class MapTests : SceneTest
 		Load("map", 170);
 		Assert.True(Game.pause);
 		Assert.Equal(new[] { 12, 20 }, Find<sc_fight>("Fight").unit.Select(s => s.count));
+		Vector3 stop = Army("Bandits").transform.position;
+		Assert.True(stop.x > 0);
+		Assert.Equal(1, Vector3.Distance(stop, Army("Knights").transform.position), 3);
 		foreach (string text in new[] { "Bandits (12)", "Knights (20)", "Level 1", "Close" })
 			Assert.Contains(Host.drawn, l => l.Contains($"\"{text}\""));
 		Click(784, 684, 1);
@@ -308,7 +311,8 @@ public class MapTests : SceneTest
 		Assert.Equal(12, swordsman.armor[0].value[0]);
 		Assert.Equal(new[] { 150, 231, 402, 586, 50 }, knights.inventory);
 		Assert.Contains("DrawTexture (568, 72, 72, 72) \"obj12\" RGBA(1, 1, 1, 1)", Host.drawn);
-		Click(58, 348, 1);
+		Click(58, 348, 2);
+		Assert.Contains("DrawTexture (26, 316, 64, 64) \"select\" RGBA(1, 1, 1, 1)", Host.drawn);
 		Click(604, 108, 1);
 		Assert.Equal(50, swordsman.armor[0].value[0]);
 		Assert.Equal(new[] { 150, 231, 402, 586, 12 }, knights.inventory);
