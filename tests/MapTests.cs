@@ -145,6 +145,9 @@ public class MapTests : SceneTest
 			Assert.Contains(Host.drawn, l => l.Contains($"\"{text}\""));
 		Click(784, 684, 1);
 		Assert.False(Game.pause);
+		Application.LoadLevel("home");
+		Host.Frames(3);
+		Assert.Equal(new[] { 12, 20 }, Find<sc_game>("Game").script_fight.unit.Select(s => s.count));
 	}
 
 	[Fact]
@@ -317,6 +320,7 @@ public class MapTests : SceneTest
 		Assert.Equal(50, swordsman.armor[0].value[0]);
 		Assert.Equal(new[] { 150, 231, 402, 586, 12 }, knights.inventory);
 		Assert.Same(swordsman, Find<sc_body_screen>("BodyScreen").unit);
+		Assert.Single(Host.Objects, o => o.name == "Swordsman");
 	}
 
 	[Fact]
