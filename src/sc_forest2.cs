@@ -61,6 +61,7 @@ public class sc_forest2 : MonoBehaviour {
 	void CreateAnimal()
 	{
 		Invoke("CreateAnimal",Random.Range(5.0f,10.0f));
+		Invoke("DestroyAnimals",1);
 		int random=Random.Range(0,3);
 		if(random==0||animals.Count>max_animals){return;}
 		RaycastHit hit;
@@ -86,8 +87,6 @@ public class sc_forest2 : MonoBehaviour {
 			
 		}
 				
-		// Despawning is queued only when this attempt did not return early.
-		Invoke("DestroyAnimals",1);
 	}
 	void DestroyAnimals()
 	{

@@ -212,6 +212,7 @@ public class sc_game : MonoBehaviour
             Transform transform = Instantiate(man, _point.position + new Vector3(2 * num2 + Random.Range(-2f, 2f), 0.0f, 2 * num3 + Random.Range(-2f, 2f)), _point.rotation) as Transform;
             transform.GetComponent<sc_man>().unit = script_info.clan[script_fight.unit[_team].unit[index1].clan].units[script_fight.unit[_team].unit[index1].type];
             transform.GetComponent<sc_man>().team = _team;
+            transform.GetComponent<sc_man>().health = transform.GetComponent<sc_man>().unit.health;
             // The first unit of team 0 becomes the player.
             if (index2 == 0 && _team == 0)
             {

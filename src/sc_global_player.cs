@@ -50,7 +50,7 @@ public class sc_global_player : MonoBehaviour {
 					Transform find_unit=FindNearUnit(hit.point);
 					if(find_unit)
 					{
-						script_game.GoTo(transform,find_unit);
+						script_game.GoTo(player,find_unit);
 					}
 					else
 					{

@@ -103,11 +103,6 @@ public class sc_gui:MonoBehaviour
 		for(int i=0;i<_units.Count;i++)
 		{
 			sc_global_unit script=_units[i].GetComponent<sc_global_unit>();
-			// GoTo passes the map controller as the first lead unit; the player's army stands for it.
-			if(!script)
-			{
-				script=script_unit;
-			}
 			DrawText2(new Vector3(_x,Screen.height*(0.3f+0.07f*i),0),script.name+" ("+script.unit_count+")",0);
 		}
 	}

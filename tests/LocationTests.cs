@@ -132,10 +132,14 @@ public class LocationTests : SceneTest
 		}
 		Fresh("forest2", 1);
 		sc_forest2 forest = Find<sc_forest2>("Forest2");
-		Transform stub = new GameObject("Stub").transform;
-		forest.animals.AddRange(new[] { stub, stub, stub, stub });
+		Transform[] stubs = Enumerable.Range(0, 4).Select(_ => new GameObject("Stub").transform).ToArray();
+		forest.animals.AddRange(stubs);
 		Host.Frames(3600);
 		Assert.Equal(4, forest.animals.Count);
+		stubs[0].position = new Vector3(0, 0, 300);
+		Host.Frames(660);
+		Assert.False(stubs[0]);
+		Assert.DoesNotContain(stubs[0], forest.animals);
 	}
 
 	[Fact]
@@ -214,6 +218,7 @@ public class LocationTests : SceneTest
 		Assert.Same(Game.units[0], Player.player);
 		Assert.Same(info.clan[0].units[0], Man(Game.units[0]).unit);
 		Assert.All(Game.units.Skip(1), u => Assert.Same(info.clan[0].units[1], Man(u).unit));
+		Assert.All(Game.units, u => Assert.Equal(100, Man(u).health));
 		Vector3 p = Game.units[12].position;
 		Assert.InRange(p.x, 2, 6);
 		Assert.InRange(p.z, 0, 4);
@@ -221,6 +226,7 @@ public class LocationTests : SceneTest
 		Host.Frame();
 		Assert.Null(Game.units[0].GetComponent<sc_bot>());
 		Assert.NotNull(Game.units[1].GetComponent<sc_bot>());
+		Assert.Contains(Host.drawn, l => l.Contains(", 66, 13) \"bar_fill\""));
 	}
 
 	[Fact]

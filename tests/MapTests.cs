@@ -123,6 +123,7 @@ public class MapTests : SceneTest
 		bandits.GetComponent<sc_global_move>().Hide(true, castle);
 		ClickAt(castle.position + new Vector3(0, 0, -2), 1);
 		Assert.True(Game.pause);
+		Assert.Same(Army("Knights").transform, Get<Transform>(Find<sc_gui>("GUI"), "unit1"));
 		foreach (string text in new[] { "Knights (20)", "Castle (0)", "Bandits (12)", "Go" })
 			Assert.Contains(Host.drawn, l => l.Contains($"\"{text}\""));
 		Click(464, 684, 1);
