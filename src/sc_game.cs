@@ -96,6 +96,7 @@ public class sc_game : MonoBehaviour
         time = script_weather.time;
         if (but_exit && but_exit.pressed)
         {
+            Time.timeScale = 1f;
             PlayerPrefs.SetInt("LoadLevel", 0);
             Application.LoadLevel("Loading");
         }

@@ -146,13 +146,14 @@ public class sc_global_game:MonoBehaviour
 				else if(script_unit_1.fight!=null && script_unit.fight==null)
 				{
 					sc_global_fight global_script=script_unit_1.fight.GetComponent<sc_global_fight>();
-					script_unit.fight=script_unit_1.fight;
 					if(global_script.units1[0].GetComponent<sc_global_unit>().clan==script_unit.clan)
 					{
+						script_unit.fight=script_unit_1.fight;
 						global_script.units1.Add(_unit1);
 					}
 					else if(global_script.units2[0].GetComponent<sc_global_unit>().clan==script_unit.clan)
 					{
+						script_unit.fight=script_unit_1.fight;
 						global_script.units2.Add(_unit1);
 					}
 				}

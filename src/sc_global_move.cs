@@ -178,7 +178,9 @@ public class sc_global_move : MonoBehaviour {
 				_ob.transform.position = _hit.point;
 				_ob.AddComponent(typeof(sc_test_point));
 				FindNearPoint(_hit.point);
-				NextPoint();
+				if(point != null){
+					NextPoint();
+				}
 				Debug.Log("cango");
 			}else{
 				have_point = false;

@@ -386,9 +386,10 @@ public class LocationTests : SceneTest
 		Game.Pause(false, 0, false, false);
 		Assert.Equal((1f, false), (Time.timeScale, Game.pause));
 		Assert.True(weather.enabled && ambient.enabled && Active("Input") && Player.enabled && Find<sc_camera2>("Camera").enabled);
+		Game.Pause(true, 0, false, false);
 		Click(1200, 35, 2);
 		Assert.Equal(1, Logged("LoadLevel Loading"));
-		Assert.Equal(0, PlayerPrefs.GetInt("LoadLevel"));
+		Assert.Equal((0, 1f), (PlayerPrefs.GetInt("LoadLevel"), Time.timeScale));
 		Assert.False(Active("Game"));
 	}
 

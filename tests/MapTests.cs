@@ -84,6 +84,17 @@ public class MapTests : SceneTest
 	}
 
 	[Fact]
+	public void ClickBeyondWall_NoPathPointNear_GoesStraight()
+	{
+		sc_global_unit knights = LoadCalm();
+		Game.path.Clear();
+		Vector3 goal = new Vector3(-27, 0, 60);
+		ClickAt(goal, 500);
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
+		Assert.True(Vector3.Distance(goal, knights.transform.position) < 0.01f);
+	}
+
+	[Fact]
 	public void Click_OnMountainWallTopOrBottomTenth_MovesNothing()
 	{
 		sc_global_unit knights = LoadCalm();
