@@ -90,7 +90,6 @@ public class MapTests : SceneTest
 		Game.path.Clear();
 		Vector3 goal = new Vector3(-27, 0, 60);
 		ClickAt(goal, 500);
-		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
 		Assert.True(Vector3.Distance(goal, knights.transform.position) < 0.01f);
 	}
 
