@@ -154,8 +154,8 @@ public class sc_game : MonoBehaviour
     /// </summary>
     public Transform CreateUnit(ClassGlobalUnit _unit, int _clan, int _type, Vector3 _pos, Vector3 _rot, bool _player, int _team)
     {
-        Transform transform = Instantiate(man, _pos, Quaternion.Euler(_rot)) as Transform;
-        sc_man _man = transform.GetComponent<sc_man>();
+        Transform new_man = Instantiate(man, _pos, Quaternion.Euler(_rot)) as Transform;
+        sc_man _man = new_man.GetComponent<sc_man>();
         if (_unit != null)
             _man.unit = _unit;
         else
@@ -164,7 +164,7 @@ public class sc_game : MonoBehaviour
         _man.health = _man.unit.health;
         if (_player)
         {
-            player = transform;
+            player = new_man;
             _man.player = true;
             // Saved health replaces full health. The floor of 5 stops a save written at death from
             // spawning the player dead.
@@ -174,21 +174,21 @@ public class sc_game : MonoBehaviour
                 _man.health = 5;
             // The player loses its bot. Type 1 units become guards holding weapon 1, and all
             // others become soldiers.
-            Destroy(transform.GetComponent<sc_bot>());
-            gameObject.GetComponent<sc_player>().SetPlayer(transform);
+            Destroy(new_man.GetComponent<sc_bot>());
+            gameObject.GetComponent<sc_player>().SetPlayer(new_man);
             player_team = _man.team;
             _camera.eulerAngles = _rot;
         }
         else if (_man.unit.type == 1)
         {
-            transform.GetComponent<sc_bot>().weapon_current = 1;
-            transform.gameObject.AddComponent<sc_warder>();
+            new_man.GetComponent<sc_bot>().weapon_current = 1;
+            new_man.gameObject.AddComponent<sc_warder>();
         }
         else
         {
-            transform.gameObject.AddComponent<sc_solder>();
+            new_man.gameObject.AddComponent<sc_solder>();
         }
-        return transform;
+        return new_man;
     }
 
     public void DeleteUnit(Transform _unit)
@@ -204,50 +204,50 @@ public class sc_game : MonoBehaviour
     /// </summary>
     public void CreateArmy(int _count, Transform _point, int _team)
     {
-        int index1 = 0;
-        int num1 = 0;
-        int num2 = 0;
-        int num3 = 0;
-        for (int index2 = 0; index2 < _count; ++index2)
+        int entry = 0;
+        int entry_count = 0;
+        int column = 0;
+        int row = 0;
+        for (int i = 0; i < _count; ++i)
         {
-            Transform transform = Instantiate(man, _point.position + new Vector3(2 * num2 + Random.Range(-2f, 2f), 0.0f, 2 * num3 + Random.Range(-2f, 2f)), _point.rotation) as Transform;
-            transform.GetComponent<sc_man>().unit = script_info.clan[script_fight.unit[_team].unit[index1].clan].units[script_fight.unit[_team].unit[index1].type];
-            transform.GetComponent<sc_man>().team = _team;
-            transform.GetComponent<sc_man>().health = transform.GetComponent<sc_man>().unit.health;
+            Transform new_man = Instantiate(man, _point.position + new Vector3(2 * column + Random.Range(-2f, 2f), 0.0f, 2 * row + Random.Range(-2f, 2f)), _point.rotation) as Transform;
+            new_man.GetComponent<sc_man>().unit = script_info.clan[script_fight.unit[_team].unit[entry].clan].units[script_fight.unit[_team].unit[entry].type];
+            new_man.GetComponent<sc_man>().team = _team;
+            new_man.GetComponent<sc_man>().health = new_man.GetComponent<sc_man>().unit.health;
             // The first unit of team 0 becomes the player.
-            if (index2 == 0 && _team == 0)
+            if (i == 0 && _team == 0)
             {
-                Destroy(transform.GetComponent<sc_bot>());
-                gameObject.GetComponent<sc_player>().SetPlayer(transform);
-                player_team = transform.GetComponent<sc_man>().team;
+                Destroy(new_man.GetComponent<sc_bot>());
+                gameObject.GetComponent<sc_player>().SetPlayer(new_man);
+                player_team = new_man.GetComponent<sc_man>().team;
             }
-            TargetAdd(transform);
-            ++num1;
-            if (num1 >= script_fight.unit[_team].unit[index1].count)
+            TargetAdd(new_man);
+            ++entry_count;
+            if (entry_count >= script_fight.unit[_team].unit[entry].count)
             {
-                ++index1;
-                num1 = 0;
+                ++entry;
+                entry_count = 0;
             }
-            ++num2;
-            if (num2 >= 10)
+            ++column;
+            if (column >= 10)
             {
-                num2 = 0;
-                ++num3;
+                column = 0;
+                ++row;
             }
         }
     }
 
     public void CreatePlayer(ClassGlobalUnit _player)
     {
-        // The old player must be captured before CreateUnit overwrites this.player. The new unit
-        // takes its pose and wanted state, then the old one is deleted.
-        Transform player = this.player;
-        Transform transform = this.CreateUnit(_player, 0, 0, this.player.position, this.player.eulerAngles, true, this.team_player);
-        sc_man component1 = player.GetComponent<sc_man>();
-        sc_man component2 = transform.GetComponent<sc_man>();
-        component2.wanted = component1.wanted;
-        component2.wanted_timer = component1.wanted_timer;
-        DeleteUnit(player);
+        // The old player must be captured before CreateUnit overwrites player. The new unit takes
+        // its pose and wanted state, then the old one is deleted.
+        Transform old_player = player;
+        Transform new_player = CreateUnit(_player, 0, 0, player.position, player.eulerAngles, true, team_player);
+        sc_man old_man = old_player.GetComponent<sc_man>();
+        sc_man new_man = new_player.GetComponent<sc_man>();
+        new_man.wanted = old_man.wanted;
+        new_man.wanted_timer = old_man.wanted_timer;
+        DeleteUnit(old_player);
     }
 
     private void TargetAdd(Transform _man)
@@ -259,16 +259,16 @@ public class sc_game : MonoBehaviour
     {
         // Scale is 1% of width plus height. At 1920x1080 that is 30, so size 2 gives 60-point text
         // with a black shadow 3 px up and left, drawn before the white pass.
-        float num = (Screen.width + Screen.height) * 0.01f;
-        GUIStyle guiStyle = (GUIStyle)null;
-        // Only style 0 is set. Any other value leaves guiStyle null and the next line throws.
+        float scale = (Screen.width + Screen.height) * 0.01f;
+        GUIStyle gui_style = null;
+        // Only style 0 is set. Any other value leaves gui_style null and the next line throws.
         if (_gui_style == 0)
-            guiStyle = gui_style_0;
-        guiStyle.fontSize = (int)(_font_size * num);
+            gui_style = gui_style_0;
+        gui_style.fontSize = (int)(_font_size * scale);
         GUI.color = Color.black;
-        GUI.Label(new Rect(_position.x - num / 10f, _position.y - num / 10f, 100f, 100f), _text, guiStyle);
+        GUI.Label(new Rect(_position.x - scale / 10f, _position.y - scale / 10f, 100f, 100f), _text, gui_style);
         GUI.color = Color.white;
-        GUI.Label(new Rect(_position.x, _position.y, 100f, 100f), _text, guiStyle);
+        GUI.Label(new Rect(_position.x, _position.y, 100f, 100f), _text, gui_style);
     }
 
     public void Attack(Vector3 _position)
@@ -288,12 +288,12 @@ public class sc_game : MonoBehaviour
     public bool PlayerAttack()
     {
         // With no stamina the attack is refused and nothing is spent. Otherwise it costs 1.
-        bool flag = true;
+        bool attack = true;
         if (script_player.stamina <= 0)
-            flag = false;
+            attack = false;
         else
             script_player.AddStamina(-1);
-        return flag;
+        return attack;
     }
 
     public void Death(Vector3 _position)
@@ -315,11 +315,11 @@ public class sc_game : MonoBehaviour
     {
         // Spread in degrees per axis shrinks with accuracy: 0 gives ±2, 50 gives ±1, and 100 gives
         // none.
-        float num = 2f - _metkost * 0.02f;
-        sc_arrow component = (Instantiate(arrow[0], _position, Quaternion.Euler(_rotation)) as Transform).GetComponent<sc_arrow>();
-        component.root = _man;
-        component.power = _power;
-        component.transform.localEulerAngles = component.transform.localEulerAngles + new Vector3(Random.Range(-num, num), Random.Range(-num, num), 0f);
+        float spread = 2f - _metkost * 0.02f;
+        sc_arrow script_arrow = (Instantiate(arrow[0], _position, Quaternion.Euler(_rotation)) as Transform).GetComponent<sc_arrow>();
+        script_arrow.root = _man;
+        script_arrow.power = _power;
+        script_arrow.transform.localEulerAngles = script_arrow.transform.localEulerAngles + new Vector3(Random.Range(-spread, spread), Random.Range(-spread, spread), 0f);
     }
 
     public void DestroyShield(Transform _shield)
@@ -327,11 +327,11 @@ public class sc_game : MonoBehaviour
         AudioSource.PlayClipAtPoint(sound_destroy_shield[Random.Range(0, sound_destroy_shield.Length)], _shield.position, 1f);
         // The shield mesh must sit at root/root/default. It is detached and tagged before the
         // shield is destroyed, so it survives for the exploder.
-        Transform transform = _shield.FindChild("root").FindChild("root").FindChild("default");
-        transform.parent = null;
-        transform.tag = "Exploder";
+        Transform mesh = _shield.FindChild("root").FindChild("root").FindChild("default");
+        mesh.parent = null;
+        mesh.tag = "Exploder";
         Destroy(_shield.gameObject);
-        GameObject.Find("Exploder").GetComponent<Exploder.ExploderObject>().DestroyObject(transform.gameObject, Vector3.zero);
+        GameObject.Find("Exploder").GetComponent<Exploder.ExploderObject>().DestroyObject(mesh.gameObject, Vector3.zero);
     }
 
     public void HitTarget(Transform _man, Transform _bullet, Transform _hit)
@@ -340,19 +340,19 @@ public class sc_game : MonoBehaviour
         if (_man.GetComponent<sc_man>().player)
         {
             Transform _target = _hit.FindChild("point");
-            float num1 = Vector3.Distance(_man.position, _hit.position);
+            float distance = Vector3.Distance(_man.position, _hit.position);
             if (_target)
             {
-                float num2 = Vector3.Distance(_target.position, _bullet.position);
+                float miss = Vector3.Distance(_target.position, _bullet.position);
                 // Rings span 0.7 from the target point, and 14.28571 is 10/0.7. A centre hit
                 // scores 10, 0.35 off scores 5, and 0.69 off scores 1.
-                if (num2 < 0.7f)
+                if (miss < 0.7f)
                 {
-                    int _num = 10 - (int)(14.28571f * num2);
+                    int score = 10 - (int)(14.28571f * miss);
                     // Experience grows with range and drops with miss distance. A hit from 30 m
                     // that is 0.1 off gives 30/1.3/2, truncated to 11.
-                    AddExperience((int)(num1 / (1f + num2 * 3f) / 2f));
-                    AddHelp(_num.ToString());
+                    AddExperience((int)(distance / (1f + miss * 3f) / 2f));
+                    AddHelp(score.ToString());
                 }
             }
             // This plays for any target the player hits, scored or not.
@@ -391,12 +391,12 @@ public class sc_game : MonoBehaviour
     {
         // Integer Random.Range excludes the maximum, so a drop happens one time in three. Object 0
         // never drops.
-        int num = Random.Range(0, 3);
-        if (_object == 0 || num != 0)
+        int random = Random.Range(0, 3);
+        if (_object == 0 || random != 0)
             return;
-        int[] _object1 = new int[1];
-        _object1[0] = _object;
-        AddToInventory(_object1);
+        int[] objects = new int[1];
+        objects[0] = _object;
+        AddToInventory(objects);
     }
 
     public void PlayerDeath()
@@ -439,17 +439,17 @@ public class sc_game : MonoBehaviour
     /// _time_scale is a whole number, so paused play runs at 0 or a full multiple. Unpausing always
     /// restores scale 1, reactivates the camera and player, and resumes weather sound.
     /// </summary>
-    public void Pause(bool _active, int _time_scale, bool _weather, bool __camera)
+    public void Pause(bool _active, int _time_scale, bool _weather, bool _camera_active)
     {
         pause = _active;
-        if ((bool)sound)
+        if (sound)
             sound.enabled = !_active;
         if (_active)
         {
-            Time.timeScale = (float)_time_scale;
+            Time.timeScale = _time_scale;
             script_weather.StopSound(!_weather);
-            _camera.gameObject.SetActive(__camera);
-            player.gameObject.SetActive(__camera);
+            _camera.gameObject.SetActive(_camera_active);
+            player.gameObject.SetActive(_camera_active);
             gameObject.GetComponent<sc_player>().enabled = false;
         }
         else
@@ -541,12 +541,12 @@ public class sc_game : MonoBehaviour
     {
         // "grass" is how many grass objects to enable from the start of the array. A value of 2
         // enables grass[0] and grass[1]; 0 or a missing key enables none.
-        int int_1 = PlayerPrefs.GetInt("grass");
-        if (int_1 <= 0)
+        int count = PlayerPrefs.GetInt("grass");
+        if (count <= 0)
             return;
         for (int index = 0; index < grass.Length; ++index)
         {
-            if (index < int_1)
+            if (index < count)
                 grass[index].gameObject.SetActive(true);
         }
     }
@@ -556,7 +556,7 @@ public class sc_game : MonoBehaviour
         for (int index = 0; index < interior.Length; ++index)
         {
             // Interior prefabs spawn only when "interior" is 1. Null entries are skipped.
-            if (PlayerPrefs.GetInt("interior") == 1 && (bool)interior[index])
+            if (PlayerPrefs.GetInt("interior") == 1 && interior[index])
                 Instantiate(interior[index], Vector3.zero, Quaternion.identity);
         }
     }
@@ -586,7 +586,7 @@ public class sc_game : MonoBehaviour
     {
         // A time.x at or below 4, or at or above 20, picks night. This repeats every 5 seconds of
         // scaled time to drive the crossfade in Update.
-        temp_sound = time.x <= 4.0 || time.x >= 20.0 ? sound_night : sound_day;
+        temp_sound = time.x <= 4f || time.x >= 20f ? sound_night : sound_day;
         Invoke("SetSoundTime", 5f);
     }
 
@@ -600,38 +600,38 @@ public class sc_game : MonoBehaviour
             {
                 if (_man != player)
                 {
-                    float num1 = Vector3.Distance(Camera.main.gameObject.transform.position, _man.position);
+                    float distance = Vector3.Distance(Camera.main.gameObject.transform.position, _man.position);
                     // Bars show only for units within health_distance of the main camera while a
                     // player exists. Negative teams are skipped.
-                    if (num1 < health_distance && _man.GetComponent<sc_man>() && gameObject.GetComponent<sc_player>().player)
+                    if (distance < health_distance && _man.GetComponent<sc_man>() && gameObject.GetComponent<sc_player>().player)
                     {
-                        sc_man manComponent = _man.GetComponent<sc_man>();
-                        if (manComponent.team >= 0)
+                        sc_man script_man = _man.GetComponent<sc_man>();
+                        if (script_man.team >= 0)
                         {
-                            Vector3 screenPoint = (Camera.main.WorldToScreenPoint(_man.position + new Vector3(0.0f, 2f, 0.0f)));
-                            Vector3 localPoint = Camera.main.gameObject.transform.InverseTransformPoint(_man.position + new Vector3(0.0f, 2f, 0.0f));
+                            Vector3 screen_point = Camera.main.WorldToScreenPoint(_man.position + new Vector3(0.0f, 2f, 0.0f));
+                            Vector3 local_point = Camera.main.gameObject.transform.InverseTransformPoint(_man.position + new Vector3(0.0f, 2f, 0.0f));
                             // This uses integer division. At 1920 plus 1080 the bar is 100 px wide
                             // and 20 tall.
-                            float num2 = (Screen.width + Screen.height) / 30;
+                            float size = (Screen.width + Screen.height) / 30;
                             // WorldToScreenPoint also projects points behind the camera, so only
                             // points in front are drawn.
-                            if (localPoint.z > 0.0)
+                            if (local_point.z > 0f)
                             {
                                 GUI.color = Color.white;
                                 // Y is flipped because GUI space runs top-down while screen space
                                 // runs bottom-up.
-                                if (manComponent.bet)
-                                    GUI.DrawTexture(new Rect(screenPoint.x - Screen.width / 50 / 2, Screen.height - screenPoint.y - Screen.width / 30, Screen.width / 50, Screen.width / 50), textures[2]);
-                                GUI.DrawTexture(new Rect(screenPoint.x - num2 / 2f, Screen.height - screenPoint.y - num2 / 5f, num2, num2 / 5f), textures[0]);
-                                if (manComponent.team == 0)
+                                if (script_man.bet)
+                                    GUI.DrawTexture(new Rect(screen_point.x - Screen.width / 50 / 2, Screen.height - screen_point.y - Screen.width / 30, Screen.width / 50, Screen.width / 50), textures[2]);
+                                GUI.DrawTexture(new Rect(screen_point.x - size / 2f, Screen.height - screen_point.y - size / 5f, size, size / 5f), textures[0]);
+                                if (script_man.team == 0)
                                     GUI.color = Color.yellow;
-                                else if (manComponent.team == 1)
+                                else if (script_man.team == 1)
                                     GUI.color = Color.green;
-                                else if (manComponent.team == 2)
+                                else if (script_man.team == 2)
                                     GUI.color = Color.red;
                                 // Fill width is health over health_max times the bar width. Teams
                                 // other than 0 to 2 draw white.
-                                GUI.DrawTexture(new Rect(screenPoint.x - num2 / 2f, Screen.height - screenPoint.y - num2 / 5f, num2 / manComponent.health_max * manComponent.health, num2 / 5f), textures[1]);
+                                GUI.DrawTexture(new Rect(screen_point.x - size / 2f, Screen.height - screen_point.y - size / 5f, size / script_man.health_max * script_man.health, size / 5f), textures[1]);
                             }
                         }
                     }
