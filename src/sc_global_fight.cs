@@ -26,7 +26,7 @@ public class sc_global_fight:MonoBehaviour
 	{
 		if(!script_game.pause)
 		{
-			Vector3 pos2=Camera.main.WorldToScreenPoint (transform.position+new Vector3(0,0,0));
+			Vector3 pos2=Camera.main.WorldToScreenPoint (transform.position);
 			// The marker size follows the screen, e.g. (1920+1080)/30 = 100 px.
 			size=(Screen.width+Screen.height)/30;
 			// WorldToScreenPoint counts Y from the bottom and GUI counts from the top, hence the
@@ -43,7 +43,7 @@ public class sc_global_fight:MonoBehaviour
 	{
 		if(!script_game.pause)
 		{
-			Vector3 point=Camera.main.transform.InverseTransformPoint(transform.position+new Vector3(0,0,0));
+			Vector3 point=Camera.main.transform.InverseTransformPoint(transform.position);
 			// Only drawn in front of the camera, since points behind it also project onto the
 			// screen.
 			if(point.z>0)

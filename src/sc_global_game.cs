@@ -58,14 +58,14 @@ public class sc_global_game:MonoBehaviour
 	public void HitUnit(Transform _unit1,Transform _unit2)
 	{
 		sc_global_unit script_unit=_unit1.GetComponent<sc_global_unit>();
-		sc_global_unit script_unit_1=_unit2.GetComponent<sc_global_unit>();
+		sc_global_unit script_unit2=_unit2.GetComponent<sc_global_unit>();
 		List<Transform> units=new List<Transform>();
 		List<Transform> units2=new List<Transform>();
 		units.Add(_unit1);
 		units2.Add(_unit2);
 		// A clash involving the player opens a battle: type 0 armies of each side's clan within 30
 		// units of _unit1 join, and both distances are measured from _unit1.
-		if(script_unit.player || script_unit_1.player)
+		if(script_unit.player || script_unit2.player)
 		{
 			for(int i=0;i<unit.Count;i++)
 			{
@@ -80,7 +80,7 @@ public class sc_global_game:MonoBehaviour
 							units.Add(unit[i]);
 						}
 					}
-					if(script_2.type==0 && script_unit_1.clan==script_2.clan)
+					if(script_2.type==0 && script_unit2.clan==script_2.clan)
 					{
 						float dis=Vector3.Distance(_unit1.position,unit[i].position);
 						if(dis<30)
@@ -117,13 +117,13 @@ public class sc_global_game:MonoBehaviour
 			script_gui.SetUnits(units,units2);
 			script_gui.SetUnit(_unit1,_unit2);
 			// Level 0 is treated as level 1.
-			if(script_unit_1.level==0)
+			if(script_unit2.level==0)
 			{
 				script_gui.level=1;
 			}
 			else
 			{
-				script_gui.level=script_unit_1.level;
+				script_gui.level=script_unit2.level;
 			}
 			script_gui.ActivateMenu(true,1);
 		}
@@ -131,7 +131,7 @@ public class sc_global_game:MonoBehaviour
 		{
 			// Between computer armies, a target of type above 0 makes the attacker hide at it
 			// rather than fight.
-			if(script_unit_1.type>0)
+			if(script_unit2.type>0)
 			{
 				_unit1.GetComponent<sc_global_move>().Hide(true,_unit2);
 			}
@@ -139,21 +139,21 @@ public class sc_global_game:MonoBehaviour
 			{
 				// A target without a map fight starts one; a target already fighting is joined by
 				// a free attacker, on the side whose first member shares its clan.
-				if(script_unit_1.fight==null)
+				if(script_unit2.fight==null)
 				{
 					CreateGlobalFight(_unit1,_unit2);
 				}
-				else if(script_unit_1.fight!=null && script_unit.fight==null)
+				else if(script_unit2.fight!=null && script_unit.fight==null)
 				{
-					sc_global_fight global_script=script_unit_1.fight.GetComponent<sc_global_fight>();
+					sc_global_fight global_script=script_unit2.fight.GetComponent<sc_global_fight>();
 					if(global_script.units1[0].GetComponent<sc_global_unit>().clan==script_unit.clan)
 					{
-						script_unit.fight=script_unit_1.fight;
+						script_unit.fight=script_unit2.fight;
 						global_script.units1.Add(_unit1);
 					}
 					else if(global_script.units2[0].GetComponent<sc_global_unit>().clan==script_unit.clan)
 					{
-						script_unit.fight=script_unit_1.fight;
+						script_unit.fight=script_unit2.fight;
 						global_script.units2.Add(_unit1);
 					}
 				}
@@ -168,12 +168,12 @@ public class sc_global_game:MonoBehaviour
 		List<Transform> units=new List<Transform>();
 		List<Transform> units2=new List<Transform>();
 		sc_global_unit script_unit=_unit1.GetComponent<sc_global_unit>();
-		sc_global_unit script_unit_1=_unit2.GetComponent<sc_global_unit>();
+		sc_global_unit script_unit2=_unit2.GetComponent<sc_global_unit>();
 		units.Add(_unit1);
 		units2.Add(_unit2);
-		for(int i=0;i<script_unit_1.friend.Count;i++)
+		for(int i=0;i<script_unit2.friend.Count;i++)
 		{
-			units2.Add(script_unit_1.friend[i]);
+			units2.Add(script_unit2.friend[i]);
 		}
 		script_gui.SetUnit(_unit1,_unit2);
 		script_gui.SetUnits(units,units2);
@@ -253,14 +253,14 @@ public class sc_global_game:MonoBehaviour
 
 	public void CreateGlobalFight(Transform _unit1,Transform _unit2)
 	{
-		Transform fight_script=Instantiate(global_fight_ob) as Transform;
+		Transform global_fight=Instantiate(global_fight_ob) as Transform;
 		// The marker sits at _unit1, and both units point to it so later hits join this fight
 		// instead of starting another.
-		fight_script.position=_unit1.position;
-		fight_script.GetComponent<sc_global_fight>().units1.Add(_unit1);
-		fight_script.GetComponent<sc_global_fight>().units2.Add(_unit2);
-		_unit1.GetComponent<sc_global_unit>().fight=fight_script;
-		_unit2.GetComponent<sc_global_unit>().fight=fight_script;
+		global_fight.position=_unit1.position;
+		global_fight.GetComponent<sc_global_fight>().units1.Add(_unit1);
+		global_fight.GetComponent<sc_global_fight>().units2.Add(_unit2);
+		_unit1.GetComponent<sc_global_unit>().fight=global_fight;
+		_unit2.GetComponent<sc_global_unit>().fight=global_fight;
 	}
 	/// <summary>
 	/// Called every 2 seconds by each map fight; adds up the power of each side.

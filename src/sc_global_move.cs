@@ -22,9 +22,8 @@ public class sc_global_move : MonoBehaviour {
 	private sc_global_game script_game;
 	private float local_speed;
 	void Start(){
- 	game_ob = GameObject.Find("GlobalGame")
- 	              			  			  .transform;
- 	script_game = game_ob.GetComponent<sc_global_game>();
+		game_ob = GameObject.Find("GlobalGame").transform;
+		script_game = game_ob.GetComponent<sc_global_game>();
 		script_unit = GetComponent<sc_global_unit>();
 		if(out_camera){
 			timer_temp = timer_max;
@@ -121,14 +120,14 @@ public class sc_global_move : MonoBehaviour {
 	}
 	void FindNearPoint(Vector3 _position){
 		bool _find = false;
-		float _angle;
+		float _distance;
 		// Only path points closer than 50 are candidates.
-		float _need_angle = 50;
+		float _need_distance = 50;
 		ClassPathPoint _point = null;
 		foreach(ClassPathPoint _target_point in script_game.path){
-			_angle = Vector3.Distance(_position, _target_point._position);
-			if(_angle < _need_angle){
-				_need_angle = _angle;
+			_distance = Vector3.Distance(_position, _target_point._position);
+			if(_distance < _need_distance){
+				_need_distance = _distance;
 				_point = _target_point;
 				_find = true;
 			}

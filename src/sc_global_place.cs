@@ -10,7 +10,7 @@ public class sc_global_place : MonoBehaviour {
 	public ClassTarget target;
 	
 	
-	private sc_global_game script_path;
+	private sc_global_game script_game;
 	
 	// Use this for initialization
 	void Start () 
@@ -26,14 +26,14 @@ public class sc_global_place : MonoBehaviour {
 	}
 	void RecPar()
 	{
-		script_path=GameObject.Find("GlobalGame").GetComponent<sc_global_game>();
+		script_game=GameObject.Find("GlobalGame").GetComponent<sc_global_game>();
 		
 		// The index equals the list count before Add, so it matches this target's position in
 		// script_game.target.
-		target.index=script_path.target.Count;
+		target.index=script_game.target.Count;
 		target._position=transform.position;
 		target.size=size;
-		script_path.target.Add(target);
+		script_game.target.Add(target);
 		
 	}
 	

@@ -131,7 +131,7 @@ public class sc_global_unit : MonoBehaviour {
 			
 					// Rebuilding the colour leaves out the clan colour's alpha, so the text is
 					// opaque.
-					script_game.DrawText(guipos+new Vector3(0, 0, 0), unit_counter, 0, new Color(color.r,color.g,color.b));
+					script_game.DrawText(guipos, unit_counter, 0, new Color(color.r,color.g,color.b));
 			
 			
 			

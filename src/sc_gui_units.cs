@@ -41,7 +41,6 @@ public class sc_gui_units:MonoBehaviour
 	}
 	void OnGUI()
 	{
-		Vector2 position2=new Vector2(Screen.width/50,Screen.height/1.3f);
 		Vector2 button_size=new Vector2(Screen.width/2.8f,Screen.height/30);
 		Vector2 scroll_size=new Vector2(Screen.width/3.5f,Screen.height/8);
 		GUI.skin=style_0;
